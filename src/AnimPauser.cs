@@ -22,7 +22,7 @@ public class AnimPauser : MonoBehaviour
     public void RegisterForPause() {
         // Temporarily reenable gameObject if it's inactive to avoid errors getting
         // level manager gameObject
-        bool wasActive = gameObject.activeInHierarchy;
+        bool wasActive = gameObject.activeSelf;
         gameObject.SetActive(true);
         levelManager = GameObject.FindGameObjectWithTag("LevelManager").GetComponent<LevelManager>();
         // Restore the original active state, so registering never changes visibility.

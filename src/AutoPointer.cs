@@ -29,9 +29,9 @@ public class AutoPointer : MonoBehaviour
         behaviorCR = StartCoroutine(BehaviorCR_Point(pt));
     }
 
-    public void StartBehavior_OneWayDrag(RectTransform p1, RectTransform p2, float s = 10f, bool bnf = false) {
+    public void StartBehavior_OneWayDrag(RectTransform p1, RectTransform p2, float s = 10f, float preDelay = 0f, bool probeInvisible = false) {
         rt.SetAsLastSibling();
-        behaviorCR = StartCoroutine(BehaviorCR_OneWayDrag(p1, p2, s, bnf));
+        behaviorCR = StartCoroutine(BehaviorCR_OneWayDrag(p1, p2, s, preDelay, probeInvisible));
     }
 
     /// <summary>
@@ -68,8 +68,13 @@ public class AutoPointer : MonoBehaviour
         }
     }
 
-    IEnumerator BehaviorCR_OneWayDrag(RectTransform p1, RectTransform p2, float s = 10, bool bnf = false) {
+    IEnumerator BehaviorCR_OneWayDrag(RectTransform p1, RectTransform p2, float s = 10, float preDelay = 0f, bool probeInvisible = false) {
         behaviorRunning = true;
+
+        // The hand first shows after preDelay seconds.
+        if (preDelay > 0f) {
+            yield return TimeTools.WaitForSeconds_FramerateIndependent(preDelay);
+        }
 
         img.sprite = upSprite;
         img.color = Color.white;
