@@ -233,7 +233,7 @@ public class TextBox : MonoBehaviour
                 // Time beyond one character interval accumulates here; the inner loop writes one
                 // catch-up character per whole interval, so typing keeps pace when frames are
                 // longer than charTime.
-                extraCharTime += afterWaitTime - lastCharTime;    //Cache extra char time in case text speed is faster than framerate
+                extraCharTime += afterWaitTime - lastCharTime - curCharTime;    //Cache extra char time in case text speed is faster than framerate
                 while (extraCharTime > curCharTime && !lastFrameTouchInput && curIndex < currentFullLine.Length)
                 {
                     extraCharTime -= curCharTime;

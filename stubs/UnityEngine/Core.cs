@@ -25,9 +25,13 @@ namespace UnityEngine
             {
                 t.gameObject.destroyed = true;
                 GameObject.live.Remove(t.gameObject);
-                foreach (var c in t.gameObject.components.Where(c => c.awoken))
+                foreach (var c in t.gameObject.components)
                 {
-                    c.Call("OnDestroy");
+                    c.destroyed = true;
+                    if (c.awoken)
+                    {
+                        c.Call("OnDestroy");
+                    }
                 }
             }
             go.transform.SetParent(null);
