@@ -21,7 +21,7 @@ namespace UnityEngine
         {
             frameCount++;
             var behaviours = GameObject.live.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-            foreach (var b in behaviours.Where(b => !b.started && Runs(b)).ToList())
+            foreach (var b in behaviours.Where(b => !b.started && Runs(b)))
             {
                 b.started = true;
                 b.Call("Start");

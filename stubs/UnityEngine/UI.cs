@@ -72,7 +72,7 @@ namespace UnityEngine.Events
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions { Left, Center }
+    public enum TextAlignmentOptions { Center }
 
     public class TextMeshProUGUI : UnityEngine.UI.Graphic
     {
