@@ -54,8 +54,8 @@ public class TouchProxy : MonoBehaviour
         }
 
         // Touches after the null raycaster check, so with no raycaster no input is routed at all,
-        // not even end events for held touches.
-        DebugPanel.LogText("Event camera: " + currentRaycaster.eventCamera.name);
+        // not even end events for held touches. A screen-space overlay canvas has no event camera.
+        DebugPanel.LogText("Event camera: " + (currentRaycaster.eventCamera ? currentRaycaster.eventCamera.name : "none"));
 
         for(int i = 0; i < Input.touches.Length; i++)
         {
@@ -101,6 +101,16 @@ public class TouchProxy : MonoBehaviour
 
         if (t.phase == TouchPhase.Began)
         {
+            // A new touch ends the last one of this finger or mouse, even one whose end went unseen.
+            if (isMouseTouch)
+            {
+                mouseTouchRegistree = null;
+            }
+            else
+            {
+                activeRegistrees.Remove(id);
+            }
+
             if (currentRaycaster != null)
             {
                 TouchRegistree currentReg = null;
@@ -153,8 +163,7 @@ public class TouchProxy : MonoBehaviour
                         }
                         else
                         {
-                            // Add throws if this fingerId is already mapped, so a Began must
-                            // always be matched by an Ended or Canceled that removes it.
+                            // This finger's last touch was dropped above, so Add finds no entry.
                             activeRegistrees.Add(id, currentReg);
                         }
 
@@ -168,15 +177,14 @@ public class TouchProxy : MonoBehaviour
         }
         else if ((t.phase == TouchPhase.Ended) || (t.phase == TouchPhase.Canceled))
         {
-            // Mouse release with no registree falls into the finger branch, where fingerId from
-            // the default Touch is used as the key.
+            // A mouse release with no registree ends nothing: the finger map is for fingers only.
             if (isMouseTouch && mouseTouchRegistree != null)
             {
                 mouseTouchRegistree.SetTouched(false);
                 mouseTouchRegistree.OnTouchEnd();
                 mouseTouchRegistree = null;
             }
-            else
+            else if (!isMouseTouch)
             {
                 if (activeRegistrees.ContainsKey(id))
                 {
@@ -193,7 +201,7 @@ public class TouchProxy : MonoBehaviour
                 mouseTouchRegistree.UpdateTouch(t);
                 mouseTouchRegistree.OnTouchContinue();
             }
-            else
+            else if (!isMouseTouch)
             {
                 if (activeRegistrees.ContainsKey(id))
                 {

@@ -114,6 +114,11 @@ public class GameTests
         Player.Click(20, 8);
         Assert.NotNull(Line("LevelSelectPanel"));
         Assert.Contains("Hit registree is active now!", Text("DebugPanel"));
+
+        // A screen-space overlay canvas's raycaster has no event camera.
+        TouchProxy.instance.currentRaycaster.eventCamera = null;
+        Player.Tap(76, 44);
+        Assert.Null(Line("LevelSelectPanel"));
     }
 
     [Fact]
