@@ -91,6 +91,7 @@ public class TextBox : MonoBehaviour
     {
         textRect.width = inWidth;
         textRect.height = inHeight;
+        text.rectTransform.sizeDelta = new Vector2(inWidth, inHeight);
     }
 
     public void SetPosition(Vector2 pos)
@@ -181,13 +182,14 @@ public class TextBox : MonoBehaviour
                         }
                     }
 
-                    lastSpaceInd = cachedCharPos;
+                    // With no space to break at, the word breaks at the limit.
+                    lastSpaceInd = cachedCharPos > 0 ? cachedCharPos : lineChars;
 
                     newStr += workingStr.Substring(0, lastSpaceInd);
                     newStr += '\n';
 
                     //remove all leading spaces from next portion scan.
-                    workingStr = workingStr.Substring(lastSpaceInd + 1).TrimStart(' ');
+                    workingStr = workingStr.Substring(lastSpaceInd).TrimStart(' ');
                 }
             }
 
@@ -290,7 +292,7 @@ public class TextBox : MonoBehaviour
         aud.Play();
         // Holds voicePlaying for the clip length plus a small random gap so blips do not fall into
         // a steady rhythm.
-        yield return TimeTools.WaitForSeconds_FramerateIndependent(aud.clip.length + Random.Range(0.009f, 0.05f));
+        yield return TimeTools.WaitForSeconds_FramerateIndependent((aud.clip ? aud.clip.length : 0f) + Random.Range(0.009f, 0.05f));
         voicePlaying = false;
         yield return null;
     }

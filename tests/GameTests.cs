@@ -228,12 +228,19 @@ public class GameTests
         Player.Key(KeyCode.Space);
         Host.Run(0.2f);
         Assert.Equal("hello\\nthere\\nworld", Text("DialogueText"));
+        // A word longer than a line breaks at the limit.
+        Say("abcdefghijklmno pq", 0.1f);
+        Player.Key(KeyCode.Space);
+        Host.Run(0.2f);
+        Assert.Equal("abcdefghij\\nklmno pq", Text("DialogueText"));
 
         TextBox tb = Say("hello^ there world", 0f);
         Assert.Equal("hello there world", Text("DialogueText"));
         tb.ClearText();
         Assert.Null(Text("DialogueText"));
         tb.SetText("faded");
+        tb.SetDimensions(50, 8);
+        Assert.StartsWith("DialogueText @(50,4) 50x8", Line("DialogueText"));
         tb.StartCoroutine(tb.FadeText(1f, 1f, 0f));
         Host.Run(0.5f);
         Assert.NotNull(Line("DialogueText"));
