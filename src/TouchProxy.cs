@@ -131,15 +131,15 @@ public class TouchProxy : MonoBehaviour
                     Debug.Log("Raycast hit something!");
                     DebugPanel.LogText("Raycast hit something!");
 
-                    GameObject hitObj0 = result.gameObject;
-                    currentReg = hitObj0.GetComponent<TouchRegistree>();
-                    print("User tapped on game object " + hitObj0.name);
-                    DebugPanel.LogText("User tapped on game object " + hitObj0.name);
+                    GameObject hitObj = result.gameObject;
+                    currentReg = hitObj.GetComponent<TouchRegistree>();
+                    print("User tapped on game object " + hitObj.name);
+                    DebugPanel.LogText("User tapped on game object " + hitObj.name);
 
                     if (currentReg == null)
                     {
                         //Attempt to look in parents of the hit object
-                        currentReg = hitObj0.GetComponentInParent<TouchRegistree>();
+                        currentReg = hitObj.GetComponentInParent<TouchRegistree>();
                         if (currentReg == null)
                         {
                             continue;

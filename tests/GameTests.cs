@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, played frame by frame through the example's scenes as a player would.
+/// What the game does, played frame by frame through the example's scenes as a player would.
 /// </summary>
 public class GameTests
 {
